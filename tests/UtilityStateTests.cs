@@ -45,7 +45,9 @@ namespace Tests
         public void HandlerChangingNewValueIsSeenByLaterHandlersButNotStored()
         {
             UtilityState state = UtilityState.GetInstance();
-            bool assigned = !state.WipeEnabled;
+            // The value already held is assigned, so this test leaves IsDirty as it was.
+            bool assigned = state.WipeEnabled;
+            bool dirty = state.IsDirty;
             bool? seenLater = null;
             EventHandler<StateChangedEventArgs<bool>> first = (s, e) => e.NewValue = !e.NewValue;
             EventHandler<StateChangedEventArgs<bool>> later = (s, e) => seenLater = e.NewValue;
@@ -62,6 +64,7 @@ namespace Tests
             }
             Assert.Equal(!assigned, seenLater);
             Assert.Equal(assigned, state.WipeEnabled);
+            Assert.Equal(dirty, state.IsDirty);
         }
 
         private void Record(string name, StateChangedEventArgs<bool> e, bool current)
@@ -73,13 +76,23 @@ namespace Tests
 
         private void AssertToggleRaises(string name, Func<bool> get, Action<bool> set)
         {
+            UtilityState state = UtilityState.GetInstance();
             bool old = get();
+            bool dirty = state.IsDirty;
+            m_raised.Clear();
+            set(old);
+            // Every assignment notifies, but one of the value already held leaves IsDirty as it was.
+            Assert.Equal(new[] { name }, m_raised);
+            Assert.Equal(old, m_args.NewValue);
+            Assert.Equal(dirty, state.IsDirty);
+
             m_raised.Clear();
             set(!old);
             Assert.Equal(new[] { name }, m_raised);
             Assert.Equal(old, m_args.OldValue);
             Assert.Equal(!old, m_args.NewValue);
             Assert.Equal(!old, m_readInHandler);
+            Assert.True(state.IsDirty);
         }
     }
 }

@@ -31,6 +31,8 @@ namespace Common
                 // OldValue equals NewValue.
                 StateChangedEventArgs<bool> args = new StateChangedEventArgs<bool>(m_enableProgram, value);
 
+                // Only an assignment that changes the stored value marks the state dirty.
+                IsDirty |= m_enableProgram != value;
                 // set the new value
                 m_enableProgram = value;
 
@@ -55,6 +57,7 @@ namespace Common
                 // Same order as ProgramEnabled: the old value is captured before the write.
                 StateChangedEventArgs<bool> args = new StateChangedEventArgs<bool>(m_deviceInfoSaved, value);
 
+                IsDirty |= m_deviceInfoSaved != value;
                 // set the new value
                 m_deviceInfoSaved = value;
 
@@ -77,6 +80,7 @@ namespace Common
                 // Same order as ProgramEnabled: the old value is captured before the write.
                 StateChangedEventArgs<bool> args = new StateChangedEventArgs<bool>(m_enableWipe, value);
 
+                IsDirty |= m_enableWipe != value;
                 // set the new value
                 m_enableWipe = value;
 
